@@ -1,0 +1,15 @@
+using System;
+
+namespace TransactPlugin.Infrastructure
+{
+    /// <summary>
+    /// EventArgs representing a order change
+    /// </summary>
+    public sealed class OrderChangedEventArgs : EventArgs
+    {
+        /// <summary>
+        /// Returns the order that was most recently changed.
+        /// </summary>
+        public TransactOrder Order { get; set; }
+    }
+}
