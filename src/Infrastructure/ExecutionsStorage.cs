@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Threading;
 
 using TAOrderAPIWrapper;
@@ -9,7 +10,8 @@ using TransactPlugin.Extensions;
 namespace TransactPlugin.Infrastructure
 {
     /// <summary>
-    /// Relays the account's past and live executions to subscribers on the synchronization context.
+    /// Holds the account's past executions and relays live ones to subscribers on the synchronization
+    /// context.
     /// </summary>
     internal sealed class ExecutionsStorage : IDisposable
     {
@@ -17,7 +19,17 @@ namespace TransactPlugin.Infrastructure
         private readonly SynchronizationContext synchronizationContext;
         private readonly string accountId;
 
-        public event EventHandler<ExecutionAddedEventArgs> AddedExecution = delegate { };
+        private readonly List<ExecutionData> executions = new List<ExecutionData>();
+
+        public event EventHandler<ExecutionAddedEventArgs> ExecutionAdded = delegate { };
+
+        /// <summary>
+        /// The account's executions at start; live ones come only through ExecutionAdded.
+        /// </summary>
+        public IEnumerable<ExecutionData> Executions
+        {
+            get { return executions; }
+        }
 
         public ExecutionsStorage(OrderAPIWrapper orderApi, SynchronizationContext synchronizationContext, string accountId)
         {
@@ -48,7 +60,7 @@ namespace TransactPlugin.Infrastructure
             var e = wireExecution.ToExecution();
             
             synchronizationContext.Post(x =>
-                AddedExecution(this, new ExecutionAddedEventArgs{Execution = (ExecutionData) x}), e);
+                ExecutionAdded(this, new ExecutionAddedEventArgs{Execution = (ExecutionData) x}), e);
         }
 
         private void FillFormStartup()
@@ -57,12 +69,7 @@ namespace TransactPlugin.Infrastructure
 
             foreach (var wireExecution in wereExecutions)
             {
-                var e = wireExecution.ToExecution();
-
-                // Past executions are raised later through Post, not inside the constructor, where
-                // AddedExecution still has only its empty handler.
-                synchronizationContext.Post(x =>
-                    AddedExecution(this, new ExecutionAddedEventArgs{Execution = (ExecutionData) x}), e);
+                executions.Add(wireExecution.ToExecution());
             }
         }
     }
