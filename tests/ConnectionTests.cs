@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Windows.Forms;
 using InteractiveData.eSignalDesktop.Trading;
+using TransactPlugin.ConnectionSettingsWizard;
 using Xunit;
 
 namespace TransactPlugin.Tests
@@ -13,7 +15,7 @@ namespace TransactPlugin.Tests
             string orderId;
             using (var earlier = new Session("bob"))
             {
-                orderId = earlier.Place(OrderAction.Buy, StandardOrderType.Market, 2, "ESZ6").Outcome.Split(' ')[1];
+                orderId = earlier.PlaceId(OrderAction.Buy, StandardOrderType.Market, 2, "ESZ6");
             }
 
             using (var session = new Session("bob"))
@@ -46,6 +48,56 @@ namespace TransactPlugin.Tests
                 Assert.Equal("Wrong password", session.Host.Sent[2]);
                 Assert.DoesNotContain("ConnectionFailed", connected.Host.Calls);
             }
+        }
+
+        [Fact]
+        public void DisconnectAndASecondLoginOfTheSameUserEndTheSession()
+        {
+            using (var dropped = new Session("cat"))
+            using (var session = new Session("cat"))
+            {
+                Assert.Equal("ConnectionFailed", dropped.Host.Calls.Last());
+                Assert.Contains("cat", (string)dropped.Host.Sent.Last());
+                dropped.Host.SubscribeQuote("ESZ6");
+                Assert.Equal("ConnectionFailed", dropped.Host.Calls.Last());
+
+                session.Plugin.Disconnect();
+                session.Host.SubscribeQuote("ESZ6");
+                Assert.Equal(0, session.Count("SendQuote"));
+            }
+        }
+
+        [Fact]
+        public void WizardAcceptsOnlyValidSettingsAndThePageAppliesOnlyTransactSettings()
+        {
+            var settings = new TransactConnectionSettings();
+            using (var wizard = new TransactWizard(settings))
+            {
+                wizard.Show();
+                Type(wizard, "loginBox", "ann");
+                Type(wizard, "passwordBox", "pw");
+                Type(wizard, "accountBox", "ACC1");
+                Type(wizard, "accountIdBox", "x");
+                ((Button)wizard.Controls["okButton"]).PerformClick();
+                Assert.NotEqual(DialogResult.OK, wizard.DialogResult);
+
+                Type(wizard, "accountIdBox", "11");
+                ((Button)wizard.Controls["okButton"]).PerformClick();
+                Assert.Equal(DialogResult.OK, wizard.DialogResult);
+                Assert.Equal(new object[] { "ann", "pw", "ACC1", 11 }, new object[] { settings.Login, settings.Password, settings.Account, settings.AccountId });
+            }
+
+            var page = new Plugin().CreateConnectionSettingsPage();
+            Assert.False(page.OnApply());
+            page.Data = new ConnectionSettings();
+            Assert.False(page.OnApply());
+            page.Data = settings;
+            Assert.True(page.OnApply());
+        }
+
+        private static void Type(Form form, string box, string text)
+        {
+            form.Controls[box].Text = text;
         }
     }
 }

@@ -73,6 +73,18 @@ namespace TransactPlugin.Tests
         public void Failed(string reason) { Outcome = "failed " + reason; }
     }
 
+    internal sealed class InputSymbol : IInputSymbol
+    {
+        public string Symbol { get; set; }
+    }
+
+    internal sealed class Ticket : IOrderTicket
+    {
+        public string Symbol { get; set; }
+        public OrderType[] OrderTypes { get; set; }
+        public double PriceStep { get; set; }
+    }
+
     /// <summary>
     /// The plug-in attached to a recording host, as the host program joins it, over the broker
     /// replacement fed with TestData.txt.
@@ -110,6 +122,21 @@ namespace TransactPlugin.Tests
             var request = new Request();
             Plugin.PlaceOrder(new TransactOrder { Action = action, Type = new OrderType(type), TotalQuantity = quantity, Symbol = symbol, LimitPrice = limit }, request);
             return request;
+        }
+
+        /// <summary>
+        /// Places an order that must succeed and gives its id.
+        /// </summary>
+        public string PlaceId(OrderAction action, StandardOrderType type, int quantity, string symbol, double? limit = null)
+        {
+            var outcome = Place(action, type, quantity, symbol, limit).Outcome;
+            Assert.StartsWith("succeeded ", outcome);
+            return outcome.Substring("succeeded ".Length);
+        }
+
+        public int Count(string call)
+        {
+            return Host.Calls.Count(c => c == call);
         }
 
         public void Dispose()
