@@ -1,6 +1,5 @@
 // Replacement for the broker's API: the wire types its wrappers hand to the plug-in.
 using System;
-using System.Linq;
 using Transact.CommonEnums;
 
 namespace TAWireTypesCPPWrapper
