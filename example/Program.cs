@@ -63,11 +63,12 @@ namespace TransactPlugin.Example
                     var settingsPage = plugin.CreateConnectionSettingsPage();
                     settingsPage.Data = settings;
                     settingsPage.Form.ShowDialog();
-                    if (settingsPage.OnApply())
+                    var applied = settingsPage.OnApply();
+                    if (applied)
                     {
                         settings = settingsPage.Data;
                     }
-                    Console.WriteLine(settingsPage.OnApply() ? "settings kept" : "settings not applied");
+                    Console.WriteLine(applied ? "settings kept" : "settings not applied");
                     break;
                 case "connect":
                     if (words.Length > 1)
