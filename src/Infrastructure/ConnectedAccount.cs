@@ -9,8 +9,8 @@ using TransactPlugin.Extensions;
 namespace TransactPlugin.Infrastructure
 {
 	/// <summary>
-	/// Owns one logged-in session. Dispose logs off the price API and disposes the orders and
-	/// positions storages.
+	/// Owns one logged-in session. Dispose logs off the price API and disposes the orders,
+	/// positions and executions storages.
 	/// </summary>
 	internal sealed class ConnectedAccount : IDisposable
     {
@@ -55,6 +55,7 @@ namespace TransactPlugin.Infrastructure
 			priceApi.Logoff();
 			OrdersStorage.Dispose();
 			PositionsStorage.Dispose();
+			ExecutionsStorage.Dispose();
 		}
 
 		public WireContractWrapper ContractForContractId(int contractId)
