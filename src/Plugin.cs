@@ -71,8 +71,8 @@ namespace TransactPlugin
         public void Disconnect()
         {
             Trace.TraceInformation("Plugin.Disconnect");
-            // Local state is cleared before the connection is closed, so handlers firing during
-            // the close find null controllers.
+            // Local state is cleared and the handlers detached before the connection is closed, so
+            // no event reaches the plug-in during or after the close.
             DisconnectInternal();
             connectionController.Disconnect();
         }
@@ -94,12 +94,27 @@ namespace TransactPlugin
                 pricesSubscriptionsController = null;
             }
 
+            if (connection != null)
+            {
+                foreach (var order in ConnectedAccount().OrdersStorage.Orders)
+                {
+                    order.OrderChanged -= OnOrderChanged;
+                }
+                ConnectedAccount().OrdersStorage.OrderAdded -= OnOrderAdded;
+                foreach (var position in ConnectedAccount().PositionsStorage.Positions)
+                {
+                    position.PositionChanged -= OnPositionChanged;
+                }
+                ConnectedAccount().PositionsStorage.PositionAdded -= OnPositionAdded;
+                ConnectedAccount().ExecutionsStorage.ExecutionAdded -= OnExecutionAdded;
+            }
+
             connection = null;
         }
 
         private void SubscribeOnOrders()
         {
-            // Handlers attached here are never detached on disconnect; a later connect subscribes
+            // Handlers attached here are detached in DisconnectInternal; a later connect subscribes
             // afresh on the new account.
             foreach (var order in ConnectedAccount().OrdersStorage.Orders.Where(order => !order.State.IsFinalState()))
             {
@@ -119,8 +134,6 @@ namespace TransactPlugin
 
         private void OnOrderChanged(object sender, OrderChangedEventArgs e)
         {
-            // A NullReferenceException occurs if this event fires after disconnect has cleared the
-            // controller.
             orderOperationsController.OnChangedOrder(e.Order);
             pluginHost.SendOrder(e.Order);
         }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using InteractiveData.eSignalDesktop.Trading;
 using TransactPlugin.ConnectionSettingsWizard;
@@ -64,6 +65,24 @@ namespace TransactPlugin.Tests
                 session.Plugin.Disconnect();
                 session.Host.SubscribeQuote("ESZ6");
                 Assert.Equal(0, session.Count("SendQuote"));
+            }
+        }
+
+        [Fact]
+        public void BrokerEventsStillQueuedAtDisconnectReachNeitherThePlugInNorTheHost()
+        {
+            using (var session = new Session(null))
+            {
+                var queue = new QueueContext();
+                SynchronizationContext.SetSynchronizationContext(queue);
+                session.Plugin.Connect(Session.Settings("dan"));
+                session.Place(OrderAction.Buy, StandardOrderType.Limit, 1, "ESZ6", 5000);
+                session.Plugin.Disconnect();
+                var calls = session.Host.Calls.Count;
+
+                queue.Run();
+
+                Assert.Equal(calls, session.Host.Calls.Count);
             }
         }
 

@@ -24,6 +24,27 @@ namespace TransactPlugin.Tests
     }
 
     /// <summary>
+    /// Keeps what is posted until Run, as a UI thread's queue does.
+    /// </summary>
+    internal sealed class QueueContext : SynchronizationContext
+    {
+        private readonly Queue<Action> posted = new Queue<Action>();
+
+        public override void Post(SendOrPostCallback d, object state)
+        {
+            posted.Enqueue(() => d(state));
+        }
+
+        public void Run()
+        {
+            while (posted.Count > 0)
+            {
+                posted.Dequeue()();
+            }
+        }
+    }
+
+    /// <summary>
     /// Records each call the plug-in makes on the host, with what it sent.
     /// </summary>
     internal sealed class RecordingHost : IPluginHost
