@@ -224,7 +224,7 @@ namespace TransactPlugin
 
         public string MapSymbolFrom(IInputSymbol symbol)
         {
-            return symbolInformation.MapEsiganlSymbolToTransactSymbol(symbol);
+            return symbolInformation.MapEsignalSymbolToTransactSymbol(symbol);
         }
     }
 }

@@ -145,7 +145,7 @@ namespace TransactPlugin
         /// "ABC". Returns string.Empty, not null, when neither matches. A null Symbol that matches
         /// nothing throws on Replace.
         /// </summary>
-        public string MapEsiganlSymbolToTransactSymbol(IInputSymbol symbol)
+        public string MapEsignalSymbolToTransactSymbol(IInputSymbol symbol)
         {
             if (IsTransactSymbol(symbol.Symbol))
                 return symbol.Symbol;
