@@ -39,7 +39,7 @@ namespace TransactPlugin.Infrastructure
 
             orderApi.OnExecution += OnExecution;
 
-            FillFormStartup();
+            FillFromStartup();
         }
 
         /// <summary>
@@ -63,11 +63,9 @@ namespace TransactPlugin.Infrastructure
                 ExecutionAdded(this, new ExecutionAddedEventArgs{Execution = (ExecutionData) x}), e);
         }
 
-        private void FillFormStartup()
+        private void FillFromStartup()
         {
-            var wereExecutions = orderApi.GetExecutions();
-
-            foreach (var wireExecution in wereExecutions)
+            foreach (var wireExecution in orderApi.GetExecutions())
             {
                 executions.Add(wireExecution.ToExecution());
             }
