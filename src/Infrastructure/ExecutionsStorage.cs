@@ -57,10 +57,10 @@ namespace TransactPlugin.Infrastructure
         {
             // Conversion happens on the API's thread, so the wire object is never touched from the
             // context.
-            var e = wireExecution.ToExecution();
+            var execution = wireExecution.ToExecution();
             
-            synchronizationContext.Post(x =>
-                ExecutionAdded(this, new ExecutionAddedEventArgs{Execution = (ExecutionData) x}), e);
+            synchronizationContext.Post(state =>
+                ExecutionAdded(this, new ExecutionAddedEventArgs{Execution = (ExecutionData) state}), execution);
         }
 
         private void FillFromStartup()
