@@ -5,8 +5,6 @@ using InteractiveData.eSignalDesktop.Trading;
 using InteractiveData.eSignalDesktop.Trading.Internals;
 using TransactPlugin.Extensions;
 using TransactPlugin.Infrastructure;
-using ExecutionData = InteractiveData.eSignalDesktop.Trading.ExecutionData;
-using OrderType = InteractiveData.eSignalDesktop.Trading.OrderType;
 
 namespace TransactPlugin
 {
