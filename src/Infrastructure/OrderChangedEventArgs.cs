@@ -3,7 +3,7 @@ using System;
 namespace TransactPlugin.Infrastructure
 {
     /// <summary>
-    /// EventArgs representing a order change
+    /// EventArgs representing an order change
     /// </summary>
     public sealed class OrderChangedEventArgs : EventArgs
     {

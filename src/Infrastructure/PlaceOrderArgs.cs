@@ -4,7 +4,7 @@ using Transact.CommonEnums;
 namespace TransactPlugin.Infrastructure
 {
     /// <summary>
-    /// Stuct representing the arguments passed in when placing a new order.
+    /// Struct representing the arguments passed in when placing a new order.
     /// </summary>
     internal struct PlaceOrderArgs
     {
@@ -37,7 +37,7 @@ namespace TransactPlugin.Infrastructure
         /// </summary>
         public Nullable<double> StopPrice { get; set; }
         /// <summary>
-        /// An additional tag that is useful for counting how many orders were placed for certain configurations.
+        /// Ties the broker's report of the new order back to the place request.
         /// </summary>
         public int Tag { get; set; }
     }

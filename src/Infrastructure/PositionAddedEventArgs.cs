@@ -3,7 +3,7 @@ using System;
 namespace TransactPlugin.Infrastructure
 {
     /// <summary>
-    /// Event arguments to used for the PositionAddedEvent.
+    /// Event arguments used for the PositionAdded event.
     /// </summary>
     internal sealed class PositionAddedEventArgs : EventArgs
     {

@@ -4,7 +4,7 @@ using Transact.CommonEnums;
 namespace TransactPlugin.Infrastructure
 {
     /// <summary>
-    /// Stuct representing the arguments passed in when replacing a new order.
+    /// Struct representing the arguments passed in when replacing an order.
     /// </summary>
     internal struct ReplaceOrderArgs
     {
